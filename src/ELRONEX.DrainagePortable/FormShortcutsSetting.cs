@@ -1,7 +1,5 @@
 using WelviVio.Controls;
 using WelviVio.LIB;
-using WelviVio.LIB.ElementPara;
-using WelviVio.LIB.ElementPara.HVAC;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -619,6 +617,7 @@ namespace WelviVio.Plumbing
         /// </summary>
         private void dataGridView1_CellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
+            if (!dataGridView1.IsCurrentCellInEditMode) return;//Mono的Rows.Add也触发此事件，只处理用户编辑
             #region 检测快捷键是否已被占用      
             bool flag = false;
             if (dataGridView1.CurrentCell.Value.ToString() != "")

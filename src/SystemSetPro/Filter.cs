@@ -202,9 +202,9 @@ namespace WelviVio.Plumbing
                 string str = "";
                 for (int i = 0; i < SelectedSystem.Items.Count; i++)
                 {
-                    str = str + SelectedSystem.Items[i].ToString() + ".";
+                    str = str + SelectedSystem.Items[i].ToString() + ",";
                 }
-                textBox.Text = str;
+                textBox.Text = str.TrimEnd(',');
                 Close();
             }
             else

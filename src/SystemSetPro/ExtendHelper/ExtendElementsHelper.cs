@@ -1,4 +1,3 @@
-using Assist;
 using WelviVio.Revit;
 using System;
 using System.Collections.Generic;
@@ -6,9 +5,6 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI.Selection;
 using Autodesk.Revit.UI;
-using Plumbing;
-using WelviVio.HVAC;
-using Autodesk.Revit.DB.Structure;
 
 namespace WelviVio.Plumbing.ExtendElementSet
 {
