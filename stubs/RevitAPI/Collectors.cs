@@ -107,7 +107,6 @@ namespace Autodesk.Revit.DB
             this.name = name;
         }
 
-        public string GetName() => name;
         public void SetName(string name) => this.name = name;
         public TransactionStatus GetStatus() => status;
         public TransactionStatus Start() => status = TransactionStatus.Started;

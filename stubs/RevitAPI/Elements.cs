@@ -129,7 +129,6 @@ namespace Autodesk.Revit.DB
 
         public Settings Settings { get; } = new Settings();
         public View ActiveView { get; set; }
-        public string Title { get; set; } = "Project1";
 
         internal IEnumerable<Element> Elements => elements.Values.ToList();
 
@@ -316,7 +315,6 @@ namespace Autodesk.Revit.DB
         /// <summary>A plan of the level, cut 4 ft above it and seen down to the level itself.</summary>
         public ViewPlan(Document document, string name, ViewType viewType, Level level) : base(document, name, viewType)
         {
-            GenLevel = level;
             foreach (PlanViewPlane plane in Enum.GetValues(typeof(PlanViewPlane)))
             {
                 viewRange.SetLevelId(plane, level.Id);
@@ -325,7 +323,6 @@ namespace Autodesk.Revit.DB
             viewRange.SetOffset(PlanViewPlane.TopClipPlane, 7.5);
         }
 
-        public Level GenLevel { get; }
         public PlanViewRange GetViewRange() => viewRange;
     }
 
@@ -487,7 +484,6 @@ namespace Autodesk.Revit.DB
             this.end = end;
         }
 
-        public Element Owner => owner;
         public bool IsConnected => ConnectedTo != null;
         internal Connector ConnectedTo { get; private set; }
 
@@ -532,7 +528,6 @@ namespace Autodesk.Revit.DB
         private readonly List<Element> items = new List<Element>();
 
         public int Size => items.Count;
-        public bool IsEmpty => items.Count == 0;
 
         public bool Insert(Element element)
         {

@@ -123,7 +123,6 @@ namespace Autodesk.Revit.DB
 
         public static Line CreateUnbound(XYZ origin, XYZ direction) => new Line(origin, origin + direction.Normalize(), false);
 
-        public XYZ Origin => start;
         public XYZ Direction => (end - start).Normalize();
         public double Length => start.DistanceTo(end);
 
@@ -177,9 +176,6 @@ namespace Autodesk.Revit.DB
             if (sweep <= 0) { sweep += 2 * Math.PI; }
             return new Arc(center, normal, u, sweep);
         }
-
-        public XYZ Center => center;
-        public double Radius => startVector.GetLength();
 
         private XYZ PointAt(double angle) => center + Transform.CreateRotation(normal, angle).OfVector(startVector);
 
