@@ -88,6 +88,7 @@ namespace WelviVio.Plumbing.Tests
             Element pipe = AddPipe(Doc, "给水系统", "给水系统", new XYZ(-10, 3, 2), new XYZ(5, 3, 2));
             FamilyInstance fixture = new FamilyInstance(Doc, BuiltInCategory.OST_PlumbingFixtures, new XYZ(7, 7, 1), 1);
             Grid grid = Grid.Create(Doc, Line.CreateBound(new XYZ(3, -10, 0), new XYZ(3, 5, 0)));
+            FamilyInstance beam = new FamilyInstance(Doc, BuiltInCategory.OST_StructuralFraming, Line.CreateBound(new XYZ(-10, 1, 3), new XYZ(5, 1, 3)));
 
             ExtendElementsHelper helper = PickBox();
             XYZ vector = Drag(helper, new XYZ(5, 5, 0), new XYZ(10, 5.3, 0));
@@ -98,6 +99,7 @@ namespace WelviVio.Plumbing.Tests
             AssertEnds(CurveOf(pipe), new XYZ(-10, 3, 2), new XYZ(10, 3, 2));
             AssertAt(new XYZ(12, 7, 1), ((LocationPoint)fixture.Location).Point);
             AssertEnds(grid.Curve, new XYZ(8, -10, 0), new XYZ(8, 5, 0));
+            AssertEnds(CurveOf(beam), new XYZ(-10, 1, 3), new XYZ(10, 1, 3));
         }
 
         [Fact]
@@ -155,7 +157,8 @@ namespace WelviVio.Plumbing.Tests
         {
             Element along = new CurveElement(Doc, Line.CreateBound(new XYZ(-5, 3, 0), new XYZ(5, 3, 0)));
             Element across = new CurveElement(Doc, Line.CreateBound(new XYZ(7, 8, 0), new XYZ(7, 12, 0)));
-            Group group = new Group(Doc, new[] { along.Id, across.Id });
+            Group group = Doc.Create.NewGroup(new[] { along.Id, across.Id });
+            group.get_Parameter(BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS).Set(SN_Strings.MarkNameKey + "=给水");
 
             Stretch(new XYZ(5, 0, 0));
 
@@ -164,6 +167,7 @@ namespace WelviVio.Plumbing.Tests
             Assert.Null(Doc.GetElement(group.Id));
             Group regrouped = new FilteredElementCollector(Doc).OfClass(typeof(Group)).Cast<Group>().Single();
             Assert.Equal(new[] { along.Id, across.Id }, regrouped.GetMemberIds());
+            Assert.Equal(SN_Strings.MarkNameKey + "=给水", regrouped.get_Parameter(BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS).AsString());
         }
 
         [Fact]

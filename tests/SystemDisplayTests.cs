@@ -45,13 +45,15 @@ namespace WelviVio.Plumbing.Tests
             Element coldLow = AddPipe(Doc, "给水系统", "给水系统", new XYZ(-10, 0, 3), new XYZ(10, 0, 3));
             Element coldHigh = AddPipe(Doc, "给水系统", "给水系统", new XYZ(-10, 5, 200 * FeetPerMetre), new XYZ(10, 5, 200 * FeetPerMetre));
             Element sewage = AddPipe(Doc, "污水系统", "污水系统", new XYZ(-10, 10, 3), new XYZ(10, 10, 3));
+            Element undescribed = AddPipe(Doc, "给水系统", "", new XYZ(-10, 12, 3), new XYZ(10, 12, 3));
+            undescribed.AddParameter(BuiltInParameter.RBS_ELEMENT_DESCRIPTION_PARAM);
             Element wall = new Wall(Doc, Line.CreateBound(new XYZ(-20, 20, 0), new XYZ(20, 20, 0)), 10);
 
             Result result = Result.Failed;
             WithUser(() => result = Run(new Filter(), uiDoc), Tick("checkBoxCold"));
 
             Assert.Equal(Result.Succeeded, result);
-            AssertShownInEveryView(new[] { coldLow, wall }, new[] { coldHigh, sewage });
+            AssertShownInEveryView(new[] { coldLow, wall }, new[] { coldHigh, sewage, undescribed });
         }
 
         [Fact]

@@ -9,6 +9,7 @@ namespace HYJig
 {
     /// <summary>
     /// 橡皮筋预览：在活动视图窗口上覆盖一层透明窗口，鼠标移动时调用Draw
+    /// 透明处的鼠标消息会落到下面的视图上（拾取点仍由Revit接收），所以用定时器跟踪鼠标位置
     /// </summary>
     public class XUiJigBase : IDisposable
     {
@@ -21,6 +22,7 @@ namespace HYJig
 
         private readonly UIView uiView;
         private readonly Form overlay;
+        private readonly Timer tracker = new Timer { Interval = 20 };
 
         public XUiJigBase(UIDocument uiDoc)
         {
@@ -36,13 +38,16 @@ namespace HYJig
                 BackColor = System.Drawing.Color.White,
                 TransparencyKey = System.Drawing.Color.White
             };
-            overlay.MouseMove += OnMouseMove;
+            tracker.Tick += OnMouseMove;
             overlay.Show();
+            tracker.Start();
         }
 
-        private void OnMouseMove(object sender, MouseEventArgs e)
+        private void OnMouseMove(object sender, EventArgs e)
         {
-            m_ptCur = e.Location;
+            System.Drawing.Point point = overlay.PointToClient(Control.MousePosition);
+            if (point == m_ptCur || !overlay.ClientRectangle.Contains(point)) { return; }
+            m_ptCur = point;
             using (Graphics graphics = overlay.CreateGraphics())
             {
                 graphics.Clear(overlay.BackColor);
@@ -78,6 +83,7 @@ namespace HYJig
 
         public void Dispose()
         {
+            tracker.Dispose();
             overlay.Dispose();
             JigPen.Dispose();
         }

@@ -65,7 +65,7 @@ namespace WelviVio.Plumbing
             bool result = false;
             if (o.get_Parameter(BuiltInParameter.RBS_ELEMENT_DESCRIPTION_PARAM) != null)
             {
-                string spaceString = o.get_Parameter(BuiltInParameter.RBS_ELEMENT_DESCRIPTION_PARAM).AsString();
+                string spaceString = o.get_Parameter(BuiltInParameter.RBS_ELEMENT_DESCRIPTION_PARAM).AsString() ?? "";
                 if (spaceString.Contains("-"))
                 {
                     foreach (string str in spaceString.Split(','))

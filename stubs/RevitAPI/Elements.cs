@@ -1,5 +1,5 @@
 // Stand-in for Revit's model (Autodesk.Revit.DB): a Document holds its elements by id, and each element its own geometry.
-// No undo and no regeneration: the host builds the model with the constructors below.
+// No undo and no regeneration: the host builds the model with the constructors below, and groups with Document.Create, as in Revit.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,6 +15,7 @@ namespace Autodesk.Revit.DB
         OST_Doors = -2000023,
         OST_Windows = -2000014,
         OST_Columns = -2000100,
+        OST_StructuralFraming = -2001320,
         OST_Levels = -2000240,
         OST_Grids = -2000220,
         OST_Views = -2000279,
@@ -127,7 +128,13 @@ namespace Autodesk.Revit.DB
         private readonly Dictionary<int, Element> elements = new Dictionary<int, Element>();
         private int nextId = 1;
 
+        public Document()
+        {
+            Create = new Autodesk.Revit.Creation.Document(this);
+        }
+
         public Settings Settings { get; } = new Settings();
+        public Autodesk.Revit.Creation.Document Create { get; }
         public View ActiveView { get; set; }
 
         internal IEnumerable<Element> Elements => elements.Values.ToList();
@@ -364,8 +371,15 @@ namespace Autodesk.Revit.DB
             this.size = size;
         }
 
+        /// <summary>Stand-in's own: a curve-based instance of the category, such as a beam, along the line.</summary>
+        public FamilyInstance(Document document, BuiltInCategory category, Line line) : base(document, category)
+        {
+            Location = new LocationCurve(this, line);
+        }
+
         internal override IEnumerable<XYZ> Extent()
         {
+            if (Location is LocationCurve) { return base.Extent(); }
             XYZ half = new XYZ(size, size, size) / 2;
             XYZ point = ((LocationPoint)Location).Point;
             return new[] { point - half, point + half };
@@ -410,10 +424,10 @@ namespace Autodesk.Revit.DB
     {
         private readonly List<ElementId> members;
 
-        /// <summary>Stand-in's own: a group of the given members.</summary>
-        public Group(Document document, ICollection<ElementId> memberIds) : base(document, BuiltInCategory.OST_IOSModelGroups)
+        internal Group(Document document, ICollection<ElementId> memberIds) : base(document, BuiltInCategory.OST_IOSModelGroups)
         {
             members = memberIds.ToList();
+            AddParameter(BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS);
         }
 
         public ICollection<ElementId> GetMemberIds() => members.ToList();
@@ -505,10 +519,22 @@ namespace Autodesk.Revit.DB
     {
         internal ConnectorManager(MEPCurve owner)
         {
-            Connectors = new List<Connector> { new Connector(owner, 0), new Connector(owner, 1) };
+            Connectors = new ConnectorSet(new Connector(owner, 0), new Connector(owner, 1));
         }
 
-        public IList<Connector> Connectors { get; }
+        public ConnectorSet Connectors { get; }
+    }
+
+    public class ConnectorSet : System.Collections.IEnumerable
+    {
+        private readonly Connector[] items;
+
+        internal ConnectorSet(params Connector[] connectors)
+        {
+            items = connectors;
+        }
+
+        public System.Collections.IEnumerator GetEnumerator() => items.GetEnumerator();
     }
 
     public class MEPCurve : Element
@@ -523,7 +549,7 @@ namespace Autodesk.Revit.DB
         public ConnectorManager ConnectorManager { get; }
     }
 
-    public class ElementSet : IEnumerable<Element>
+    public class ElementSet : System.Collections.IEnumerable
     {
         private readonly List<Element> items = new List<Element>();
 
@@ -536,8 +562,7 @@ namespace Autodesk.Revit.DB
             return true;
         }
 
-        public IEnumerator<Element> GetEnumerator() => items.GetEnumerator();
-        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
+        public System.Collections.IEnumerator GetEnumerator() => items.GetEnumerator();
     }
 
     public static class ElementTransformUtils
@@ -579,5 +604,23 @@ namespace Autodesk.Revit.DB.Mechanical
         public MechanicalSystemType(Document document, string name) : base(document, name)
         {
         }
+    }
+}
+
+namespace Autodesk.Revit.Creation
+{
+    using Autodesk.Revit.DB;
+
+    /// <summary>Revit's factory for new elements.</summary>
+    public class Document
+    {
+        private readonly Autodesk.Revit.DB.Document document;
+
+        internal Document(Autodesk.Revit.DB.Document document)
+        {
+            this.document = document;
+        }
+
+        public Group NewGroup(ICollection<ElementId> elementIds) => new Group(document, elementIds);
     }
 }

@@ -811,7 +811,7 @@ namespace WelviVio.Plumbing.ExtendElementSet
                 Group gp0 = _doc.CreatHYGroup(elementSet);
                 if(gp0 != null && !string.IsNullOrEmpty(groupName))
                 {
-                    gp0.GetMarkInfoFromElement();
+                    gp0.SetMarkInfoToElement(SN_Strings.MarkNameKey, groupName);
                 }
 
             }
@@ -1239,7 +1239,7 @@ namespace WelviVio.Plumbing.ExtendElementSet
                 {
                     ExtendAndMoveGrid((Grid)elem, vector); //延伸Grid
                 }
-                else if (elem is Wall || elem is CurveElement)
+                else if (!(elem is MEPCurve)) //墙、线、梁等
                 {
                     ExtendAlongVector(elem, vector);
                 }

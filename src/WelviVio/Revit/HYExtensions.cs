@@ -50,7 +50,7 @@ namespace WelviVio.Revit
 
         public static Group CreatHYGroup(this Document doc, ElementSet elements)
         {
-            return new Group(doc, elements.Select(e => e.Id).ToList());
+            return doc.Create.NewGroup(elements.Cast<Element>().Select(e => e.Id).ToList());
         }
 
         public static Arc CreatHYArc(this Document doc, XYZ end0, XYZ end1, XYZ pointOnArc)
@@ -79,6 +79,14 @@ namespace WelviVio.Revit
                 return null;
             }
             return text.Split(';').Select(pair => pair.Split('=')).Where(pair => pair.Length == 2).ToDictionary(pair => pair[0], pair => pair[1]);
+        }
+
+        /// <summary>
+        /// 把标记信息（键=值）写入图元注释
+        /// </summary>
+        public static bool SetMarkInfoToElement(this Element element, string key, string value)
+        {
+            return element.get_Parameter(BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS).Set(key + "=" + value);
         }
 
         public static void ClearSelection(this Selection selection)
