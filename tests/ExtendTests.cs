@@ -49,7 +49,7 @@ namespace WelviVio.Plumbing.Tests
             using (StretchElementsJig jig = new StretchElementsJig(uiDoc))
             {
                 jig.StartPoint = from;
-                jig.OutSideLines = helper?.InterectElemsLine;
+                jig.OutSideLines = helper?.IntersectElemsLine;
                 jig.InSideLines = helper?.InsideElemsLine;
                 jig.GetHoriAndVertLines();
                 MoveMouse(jig, to);

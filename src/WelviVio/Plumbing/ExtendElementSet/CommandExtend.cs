@@ -48,7 +48,7 @@ namespace WelviVio.Plumbing.ExtendElementSet
                     using (var jig = new StretchElementsJig(base.UiDoc))
                     {
                         jig.StartPoint = sPnt;
-                        jig.OutSideLines = exElemMgr.InterectElemsLine;
+                        jig.OutSideLines = exElemMgr.IntersectElemsLine;
                         jig.InSideLines = exElemMgr.InsideElemsLine;
                         jig.GetHoriAndVertLines();
                         base.Sel.PickPoint("选择一个终点");

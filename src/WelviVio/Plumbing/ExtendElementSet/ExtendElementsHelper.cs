@@ -15,7 +15,7 @@ namespace WelviVio.Plumbing.ExtendElementSet
         /// <summary>
         /// 设计框
         /// </summary>
-        private PickedBox _pickLine;
+        private PickedBox _pickedBox;
 
         /// <summary>
         /// 活动文档
@@ -28,9 +28,9 @@ namespace WelviVio.Plumbing.ExtendElementSet
         private Selection _selection;
 
         /// <summary>
-        /// 选择延伸相交对象集
+        /// 设计框内的线状对象
         /// </summary>
-        private List<Element> _grids;
+        private List<Element> _insideCurveElems;
 
         /// <summary>
         /// 包含对象
@@ -75,7 +75,7 @@ namespace WelviVio.Plumbing.ExtendElementSet
         /// <summary>
         /// 选择的填充区域
         /// </summary>
-        private List<FilledRegion> _filRedios;
+        private List<FilledRegion> _filledRegions;
 
         /// <summary>
         /// 操作消息
@@ -87,7 +87,7 @@ namespace WelviVio.Plumbing.ExtendElementSet
         #region 构造函数
         public ExtendElementsHelper(UIDocument uiDoc)
         {
-            _grids = new List<Element>();
+            _insideCurveElems = new List<Element>();
             _insideElems = new List<Element>();
             _hyRotateFamilyInst = new HYRotateFamilyInstance();
             _intersectElems = new List<Element>();
@@ -95,7 +95,7 @@ namespace WelviVio.Plumbing.ExtendElementSet
             _insideLines = new List<HYLine>();
             _allElems = new List<Element>();
             _groups = new List<Group>();
-            _filRedios = new List<FilledRegion>();
+            _filledRegions = new List<FilledRegion>();
             _doc = uiDoc.Document;
             _selection = uiDoc.Selection;
         }
@@ -116,7 +116,7 @@ namespace WelviVio.Plumbing.ExtendElementSet
         /// <summary>
         /// 选择对象内部两端端点是线的对象
         /// </summary>
-        public List<HYLine> InterectElemsLine
+        public List<HYLine> IntersectElemsLine
         {
             get { return _intersectLines; }
             set { _intersectLines = value; }
@@ -144,8 +144,8 @@ namespace WelviVio.Plumbing.ExtendElementSet
         /// </summary>
         public List<FilledRegion> FilledRegions
         {
-            get => _filRedios;
-            set => _filRedios = value;
+            get => _filledRegions;
+            set => _filledRegions = value;
         }
 
         /// <summary>
@@ -166,7 +166,7 @@ namespace WelviVio.Plumbing.ExtendElementSet
             IList<Element> allElems = SelectAndCreateGroup();
             if (allElems == null) { return false; }
             //对相交对象进行分组
-            GroupingElements(allElems, _pickLine);
+            GroupingElements(allElems, _pickedBox);
 
             if (IntersectElemList == null || IntersectElemList.Count < 1)
             {
@@ -192,26 +192,26 @@ namespace WelviVio.Plumbing.ExtendElementSet
         /// </summary>
         private void PrepareForLineDatas()
         {
-            PrepareForInterectElemsLindData();
+            PrepareForInsideCurveElemsData();
             PrepareForInsideDevicesData();
         }
 
         /// <summary>
-        /// 相交线
+        /// 内部线
         /// </summary>
-        private void PrepareForInterectElemsLindData()
+        private void PrepareForInsideCurveElemsData()
         {
-            if( _grids == null || _grids.Count < 1 ) { return; }
-            foreach (Element elem in _grids)
+            if( _insideCurveElems == null || _insideCurveElems.Count < 1 ) { return; }
+            foreach (Element elem in _insideCurveElems)
             {
                 LocationCurve lCurve = elem.Location as LocationCurve;
                 Curve curve = null;
 
                 if(lCurve == null)
                 {
-                    if (elem is Grid)
+                    if (elem is Grid grid)
                     {
-                        curve = ((Grid)elem).Curve;
+                        curve = grid.Curve;
                     }
                 }
                 else
@@ -296,7 +296,7 @@ namespace WelviVio.Plumbing.ExtendElementSet
         {
             _selection.ClearSelection();
             //选择一个设计框
-            _pickLine = _selection.PickBox(PickBoxStyle.Crossing, "请选择一个设计框，用于选择和延伸图元。");
+            _pickedBox = _selection.PickBox(PickBoxStyle.Crossing, "请选择一个设计框，用于选择和延伸图元。");
 
             double[] viewCutArr = GetViewCutArr(_doc.ActiveView);
             if (viewCutArr == null)
@@ -305,7 +305,7 @@ namespace WelviVio.Plumbing.ExtendElementSet
                 return null;
             }
 
-            Outline outline = CreatePlanePickedOutline(viewCutArr, _pickLine.Max, _pickLine.Min);
+            Outline outline = CreatePlanePickedOutline(viewCutArr, _pickedBox.Max, _pickedBox.Min);
             BoundingBoxIntersectsFilter filter = new BoundingBoxIntersectsFilter(outline);
             IList<Element> elemsPicked = new FilteredElementCollector(_doc, _doc.ActiveView.Id).WherePasses(filter).ToElements();
 
@@ -328,7 +328,7 @@ namespace WelviVio.Plumbing.ExtendElementSet
         /// <summary>
         /// 添加轴网
         /// </summary>
-        private void SelectElementOR()
+        private void SelectGrids()
         {
             IList<Element> gridsList = new FilteredElementCollector(_doc, _doc.ActiveView.Id).OfCategory(BuiltInCategory.OST_Grids).ToElements();
             if (gridsList == null || gridsList.Count < 1) { return; }
@@ -338,11 +338,11 @@ namespace WelviVio.Plumbing.ExtendElementSet
                 if (item is Grid grid)
                 {
                     Curve curve = grid.Curve;
-                    int iIsIntersect = IsContainsCurve(_pickLine, curve); //-1-都没在里面，0-有一部分在里边，1-都在里面
+                    int iIsIntersect = IsContainsCurve(_pickedBox, curve); //-1-都没在里面，0-有一部分在里边，1-都在里面
                     if(iIsIntersect == 1)
                     {
                         _selection.AddToSelection(item);
-                        _grids.Add(grid);
+                        _insideCurveElems.Add(grid);
                         _allElems.Add(grid);
                     }
                     else if (iIsIntersect == 0)
@@ -376,12 +376,12 @@ namespace WelviVio.Plumbing.ExtendElementSet
             XYZ xyzSt = curve.GetHYEndPoint(0);
             XYZ xyzED = curve.GetHYEndPoint(1);
 
-            if ((IsPointRightSelectFrame(xyzSt, uMin, uMax, vMax, vMin) == true && IsPointRightSelectFrame(xyzED, uMin, uMax, vMax, vMin) == false)
-                || (IsPointRightSelectFrame(xyzSt, uMin, uMax, vMax, vMin) == false && IsPointRightSelectFrame(xyzED, uMin, uMax, vMax, vMin) == true))
+            if ((IsPointInSelectFrame(xyzSt, uMin, uMax, vMax, vMin) == true && IsPointInSelectFrame(xyzED, uMin, uMax, vMax, vMin) == false)
+                || (IsPointInSelectFrame(xyzSt, uMin, uMax, vMax, vMin) == false && IsPointInSelectFrame(xyzED, uMin, uMax, vMax, vMin) == true))
             {
                 iFlag = 0;
             }
-            else if (IsPointRightSelectFrame(xyzSt, uMin, uMax, vMax, vMin) == true && IsPointRightSelectFrame(xyzED, uMin, uMax, vMax, vMin) == true)
+            else if (IsPointInSelectFrame(xyzSt, uMin, uMax, vMax, vMin) == true && IsPointInSelectFrame(xyzED, uMin, uMax, vMax, vMin) == true)
             {
                 iFlag = 1;
             }
@@ -402,7 +402,7 @@ namespace WelviVio.Plumbing.ExtendElementSet
         /// <param name="vMax"></param>
         /// <param name="vMin"></param>
         /// <returns></returns>
-        private bool IsPointRightSelectFrame(XYZ ptOp, double uMin, double uMax, double vMax, double vMin)
+        private bool IsPointInSelectFrame(XYZ ptOp, double uMin, double uMax, double vMax, double vMin)
         {
             bool flag = false;
             if (IsParamIn(ptOp.X, uMin, uMax) && IsParamIn(ptOp.Y, vMin, vMax))
@@ -463,7 +463,7 @@ namespace WelviVio.Plumbing.ExtendElementSet
         {
             _linePlanePts = CreateLinePlanePts(pick); //创建平面视图上的4个点
             HYLine hyLine = null;
-            SelectElementOR();
+            SelectGrids();
             foreach (Element elem in elems)
             {
                 if (elem.Category.Id.IntegerValue == (int)BuiltInCategory.OST_Cameras) { continue; }//剔除相机
@@ -503,7 +503,7 @@ namespace WelviVio.Plumbing.ExtendElementSet
                                 _intersectElems.Add(elem);
                                 break;
                             case 1:
-                                _grids.Add(elem);
+                                _insideCurveElems.Add(elem);
                                 _allElems.Add(elem);
                                 break;
                             case -1:
@@ -709,10 +709,10 @@ namespace WelviVio.Plumbing.ExtendElementSet
         {
             //更新起点和终点
             if (vector == null) { return false; }
-            bool in1 = Extend_tj(vector); //跟选框相交的对象
-            Extend_fa(vector); //组
+            bool in1 = ExtendIntersectElems(vector); //跟选框相交的对象
+            ExtendGroups(vector); //组
             bool in2 = MoveInsideElems(vector); //框内的对象
-            Extend_gd(vector); //填充区域
+            ExtendFilledRegions(vector); //填充区域
 
             if (!in2 && !in1) { return false; }
             _doc.Regenerate();
@@ -724,7 +724,7 @@ namespace WelviVio.Plumbing.ExtendElementSet
         /// </summary>
         /// <param name="vector"></param>
         /// <returns></returns>
-        private bool Extend_fa(XYZ vector)
+        private bool ExtendGroups(XYZ vector)
         {
             foreach (Group gp in _groups)
             {
@@ -764,10 +764,10 @@ namespace WelviVio.Plumbing.ExtendElementSet
                 if(element == null) { continue; }
                 elementSet.Insert(element);
                 Location location = element.Location;
-                if(location is LocationCurve)
+                if(location is LocationCurve locationCurve)
                 {
-                    Curve curve = (location as LocationCurve).Curve;
-                    if (IsContainCurve(_pickLine, curve))
+                    Curve curve = locationCurve.Curve;
+                    if (IsContainCurve(_pickedBox, curve))
                     {
                         if (curve is Line)
                         {
@@ -781,16 +781,16 @@ namespace WelviVio.Plumbing.ExtendElementSet
                             }
                             else
                             {
-                                if (IsPointRightSelectFrame(_pickLine, ptTest))
+                                if (IsPointInSelectFrame(_pickedBox, ptTest))
                                 {
                                     ptTest = ptTest + vector;
                                 }
-                                if (IsPointRightSelectFrame(_pickLine, ptTestED))
+                                if (IsPointInSelectFrame(_pickedBox, ptTestED))
                                 {
                                     ptTestED = ptTestED + vector;
                                 }
                                 HYLine line = new HYLine(ptTest, ptTestED);
-                                (location as LocationCurve).Curve = line.Line;
+                                locationCurve.Curve = line.Line;
                             }
                         }
                         else
@@ -824,7 +824,7 @@ namespace WelviVio.Plumbing.ExtendElementSet
         /// </summary>
         /// <param name="vector"></param>
         /// <returns></returns>
-        private bool Extend_gd(XYZ vector)
+        private bool ExtendFilledRegions(XYZ vector)
         {
             foreach (FilledRegion fr in FilledRegions)
             {
@@ -843,11 +843,11 @@ namespace WelviVio.Plumbing.ExtendElementSet
         /// <returns></returns>
         private bool ExtendFilledRegion(FilledRegion fillR, XYZ vector)
         {
-            int iRes = IsFillRegionContainCurve(_pickLine, fillR);
+            int iRes = IsFillRegionContainCurve(_pickedBox, fillR);
             List<Element> fs = new List<Element>();
             fs.Add(fillR);
             if (iRes == 0) { _hyRotateFamilyInst.MoveElements(vector, fs); return true; }
-            else if (iRes == 1) { return true; };
+            else if (iRes == 1) { return true; }
             //都不在，需要进行计算，插入和裁剪，先获取填充区域的边界线
             IList<CurveLoop> curveLoops = fillR.GetBoundaries();
             List<CurveLoop> newCurveLps = new List<CurveLoop>();
@@ -861,20 +861,20 @@ namespace WelviVio.Plumbing.ExtendElementSet
                 {
                     Curve crv = crvIterator.Current;
                     Curve newCrv = crv.Clone(); //只是产生一个新的curve
-                    if (crv is Line && CheckIntersect(crv as Line))
+                    if (crv is Line crvLine && CheckIntersect(crvLine))
                     {
                         XYZ ptSt = crv.GetEndPoint(0);
                         XYZ ptEd = crv.GetEndPoint(1);
 
-                        if (!IsPointRightSelectFrame(_pickLine, ptSt) && !IsPointRightSelectFrame(_pickLine, ptEd))
+                        if (!IsPointInSelectFrame(_pickedBox, ptSt) && !IsPointInSelectFrame(_pickedBox, ptEd))
                         {
-                            Line newCrv0 = CreateExtendLine(fillR, ptSt, vector, xs, crv as Line);
+                            Line newCrv0 = CreateExtendLine(fillR, ptSt, vector, xs, crvLine);
                             if (newCrv0 == null)
                             {
                                 newCrv0 = CreateHYLine(ptSt, ptSt + vector);
                             }
                             crvs.Add(newCrv0);
-                            Line newCrv1 = CreateExtendLine(fillR, ptEd, vector, xs, crv as Line);
+                            Line newCrv1 = CreateExtendLine(fillR, ptEd, vector, xs, crvLine);
                             if (newCrv1 == null)
                             {
                                 newCrv1 = CreateHYLine(ptEd + vector, ptEd);
@@ -884,48 +884,46 @@ namespace WelviVio.Plumbing.ExtendElementSet
                         }
                         else
                         {
-                            if (IsPointRightSelectFrame(_pickLine, ptSt))
+                            if (IsPointInSelectFrame(_pickedBox, ptSt))
                             {
                                 ptSt = ptSt + vector;
                             }
-                            if (IsPointRightSelectFrame(_pickLine, ptEd))
+                            if (IsPointInSelectFrame(_pickedBox, ptEd))
                             {
                                 ptEd = ptEd + vector;
                             }
                             newCrv = CreateHYLine(ptSt, ptEd);
                         }
                     }
-                    else if (crv is Arc && IsContainCurve(_pickLine, crv))
+                    else if (crv is Arc && IsContainCurve(_pickedBox, crv))
                     {
-                        XYZ ptPari0 = crv.Tessellate()[0];
-                        XYZ ptPari1 = crv.Tessellate()[crv.Tessellate().Count - 1];
-                        XYZ ptPari0Cache = new XYZ(ptPari0.X, ptPari0.Y, ptPari0.Z);
-                        XYZ ptPari1Cache = new XYZ(ptPari1.X, ptPari1.Y, ptPari1.Z);
-                        ptPari0 = ptPari0 + vector;
-                        if(!IsPointRightSelectFrame(_pickLine, ptPari0Cache))
+                        XYZ ptArc0 = crv.Tessellate()[0];
+                        XYZ ptArc1 = crv.Tessellate()[crv.Tessellate().Count - 1];
+                        XYZ ptArc0Cache = new XYZ(ptArc0.X, ptArc0.Y, ptArc0.Z);
+                        XYZ ptArc1Cache = new XYZ(ptArc1.X, ptArc1.Y, ptArc1.Z);
+                        ptArc0 = ptArc0 + vector;
+                        if(!IsPointInSelectFrame(_pickedBox, ptArc0Cache))
                         {
-                            Line newCrv0 = CreateExtendLine(fillR, ptPari0Cache, vector, xs, null);
+                            Line newCrv0 = CreateExtendLine(fillR, ptArc0Cache, vector, xs, null);
                             if (newCrv0 == null)
                             {
-                                newCrv0 = CreateHYLine(ptPari0Cache, ptPari0);
+                                newCrv0 = CreateHYLine(ptArc0Cache, ptArc0);
                             }
                             crvs.Add(newCrv0);
                         }
-                        ptPari1 = ptPari1 + vector;
-                        if (!IsPointRightSelectFrame(_pickLine, ptPari1Cache))
+                        ptArc1 = ptArc1 + vector;
+                        if (!IsPointInSelectFrame(_pickedBox, ptArc1Cache))
                         {
-                            Line newCrv1 = CreateExtendLine(fillR, ptPari1Cache, vector, xs, null);
+                            Line newCrv1 = CreateExtendLine(fillR, ptArc1Cache, vector, xs, null);
                             if (newCrv1 == null)
                             {
-                                newCrv1 = CreateHYLine(ptPari1, ptPari1Cache);
+                                newCrv1 = CreateHYLine(ptArc1, ptArc1Cache);
                             }
                             crvs.Add(newCrv1);
                         }
 
-                        Arc newCrv0P = null;
                         IList<XYZ> xYZList = crv.Tessellate();
-                        newCrv0P = _doc.CreatHYArc(ptPari0, ptPari1, xYZList[int.Parse((xYZList.Count / 2).ToString())] + vector);
-                        newCrv = newCrv0P;
+                        newCrv = _doc.CreatHYArc(ptArc0, ptArc1, xYZList[xYZList.Count / 2] + vector);
                     }
                     crvs.Add(newCrv);
                 }
@@ -944,9 +942,6 @@ namespace WelviVio.Plumbing.ExtendElementSet
                         //遍历连接线，判断是否有重复的
                         foreach (Curve line in xs)
                         {
-                            XYZ pt0 = cr.GetEndPoint(0);
-                            XYZ pt1 = cr.GetEndPoint(1);
-
                             if((cr.GetEndPoint(0).IsAlmostEqualTo(line.GetEndPoint(0)) 
                                 && cr.GetEndPoint(1).IsAlmostEqualTo(line.GetEndPoint(1)))
                                 || (cr.GetEndPoint(0).IsAlmostEqualTo(line.GetEndPoint(1)) 
@@ -962,16 +957,16 @@ namespace WelviVio.Plumbing.ExtendElementSet
                 //调整线的顺序，首尾相连
                 OrganizeLines(ref crvs);
                 //创建RegenerateFilledRegion
-                CurveLoop cruves = new CurveLoop();
+                CurveLoop newCurveLoop = new CurveLoop();
                 foreach(Curve cur in crvs)
                 {
-                    cruves.Append(cur);
+                    newCurveLoop.Append(cur);
                 }
 
-                newCurveLps.Add(cruves);
+                newCurveLps.Add(newCurveLoop);
             }
 
-            FilledRegion f = FilledRegion.Create(_doc, fillR.GetTypeId(), _doc.ActiveView.Id, newCurveLps);
+            FilledRegion.Create(_doc, fillR.GetTypeId(), _doc.ActiveView.Id, newCurveLps);
             
             _doc.DeleteElement(fillR);
             return true;
@@ -1021,14 +1016,14 @@ namespace WelviVio.Plumbing.ExtendElementSet
         /// 创建延长线
         /// </summary>
         /// <param name="fillR"></param>
-        /// <param name="ptPari0"></param>
+        /// <param name="ptEnd"></param>
         /// <param name="vector"></param>
         /// <param name="xs"></param>
         /// <param name="line0"></param>
         /// <returns></returns>
-        private Line CreateExtendLine(FilledRegion fillR, XYZ ptPari0, XYZ vector, List<Curve> xs,Line line0)
+        private Line CreateExtendLine(FilledRegion fillR, XYZ ptEnd, XYZ vector, List<Curve> xs,Line line0)
         {
-            //首先遍历其他线，是否有ptPari0点
+            //首先遍历其他线，是否有ptEnd点
             IList<CurveLoop> curveLoops = fillR.GetBoundaries();
             foreach (CurveLoop curveLoop in curveLoops)
             {
@@ -1046,12 +1041,12 @@ namespace WelviVio.Plumbing.ExtendElementSet
                         {
                             continue;
                         }
-                        if (ptPari0.IsAlmostEqualTo(ptPP0))
+                        if (ptEnd.IsAlmostEqualTo(ptPP0))
                         {
                             xs.Add(crv);
                             return CreateHYLine(ptPP0 + vector, ptPP1);
                         }
-                        if (ptPari0.IsAlmostEqualTo(ptPP1))
+                        if (ptEnd.IsAlmostEqualTo(ptPP1))
                         {
                             xs.Add(crv);
                             return CreateHYLine(ptPP0, ptPP1 + vector);
@@ -1118,7 +1113,7 @@ namespace WelviVio.Plumbing.ExtendElementSet
             IList<XYZ> ptMine = curve.Tessellate();
             foreach (XYZ xyz in ptMine)
             {
-                if (IsPointRightSelectFrame(selection, xyz)) { return true; }
+                if (IsPointInSelectFrame(selection, xyz)) { return true; }
             }
             return false;
         }
@@ -1139,7 +1134,7 @@ namespace WelviVio.Plumbing.ExtendElementSet
                     IList<XYZ> ptMine = crv.Tessellate();
                     foreach (XYZ xyz in ptMine)
                     {
-                        if (!IsPointRightSelectFrame(selection, xyz)) { flag = false; break; }
+                        if (!IsPointInSelectFrame(selection, xyz)) { flag = false; break; }
                     }
 
                     if (!flag) { break; }
@@ -1162,7 +1157,7 @@ namespace WelviVio.Plumbing.ExtendElementSet
                         IList<XYZ> ptMine = crv.Tessellate();
                         foreach (XYZ xyz in ptMine)
                         {
-                            if (IsPointRightSelectFrame(selection, xyz)) { return 1; }
+                            if (IsPointInSelectFrame(selection, xyz)) { return 1; }
                         }
                     }
                 }
@@ -1178,7 +1173,7 @@ namespace WelviVio.Plumbing.ExtendElementSet
         /// <param name="selection"></param>
         /// <param name="pt"></param>
         /// <returns></returns>
-        private bool IsPointRightSelectFrame(PickedBox selection, XYZ pt)
+        private bool IsPointInSelectFrame(PickedBox selection, XYZ pt)
         {
             double dMax, dMin;
             if (selection.Min.X > selection.Max.X)
@@ -1229,15 +1224,15 @@ namespace WelviVio.Plumbing.ExtendElementSet
         /// 延伸选择的对象
         /// </summary>
         /// <returns></returns>
-        private bool Extend_tj(XYZ vector)
+        private bool ExtendIntersectElems(XYZ vector)
         {
             if (IntersectElemList == null || IntersectElemList.Count < 1) { return false; }
 
             foreach (Element elem in IntersectElemList)
             {
-                if(elem is Grid)
+                if(elem is Grid grid)
                 {
-                    ExtendAndMoveGrid((Grid)elem, vector); //延伸Grid
+                    ExtendAndMoveGrid(grid, vector); //延伸Grid
                 }
                 else if (!(elem is MEPCurve)) //墙、线、梁等
                 {
@@ -1245,16 +1240,16 @@ namespace WelviVio.Plumbing.ExtendElementSet
                 }
                 else
                 {
-                    ExtendFamilyInstance(elem, vector); //延伸族实例
+                    ExtendMEPCurve(elem, vector); //延伸管线
                 }
             }
             return true;
         }
 
         /// <summary>
-        /// 实例延伸
+        /// 管线延伸
         /// </summary>
-        private void ExtendFamilyInstance(Element elem, XYZ vector)
+        private void ExtendMEPCurve(Element elem, XYZ vector)
         {
             LocationCurve lc = elem.Location as LocationCurve;
             if (lc == null) { return; }
@@ -1273,27 +1268,22 @@ namespace WelviVio.Plumbing.ExtendElementSet
                     newCons.Add(item);
                 }
             }
-            bool bVlt = IsParallel(pt.SetZToZero(), ptED.SetZToZero(), vector);
+            bool parallel = IsParallel(pt.SetZToZero(), ptED.SetZToZero(), vector);
 
+            bool inBox0 = IntersectsPointBox(newCons[0]);
+            bool inBox1 = IntersectsPointBox(newCons[1]);
 
-            
-            List<Element> elemLs = new List<Element>();
-            elemLs.Add(elem);
-
-            bool sdw0 = IntersectsPointBox(newCons[0]);
-            bool sdw1 = IntersectsPointBox(newCons[1]);
-
-            if (sdw0 && newCons[0].IsConnected || sdw1 && newCons[1].IsConnected)
+            if (inBox0 && newCons[0].IsConnected || inBox1 && newCons[1].IsConnected)
             {
                 return;
             }
 
-            if (!bVlt) { lc.Move(vector); return; }
-            if (!sdw0 && !newCons[0].IsConnected
-                || !sdw1 && !newCons[1].IsConnected)
+            if (!parallel) { lc.Move(vector); return; }
+            if (!inBox0 && !newCons[0].IsConnected
+                || !inBox1 && !newCons[1].IsConnected)
             {
                 HYLine newLn = null;
-                if (sdw0)
+                if (inBox0)
                 {
                     //取得大概位置即可
                     newLn = new HYLine(newCons[1].Origin, newCons[0].Origin + vector);
@@ -1313,13 +1303,6 @@ namespace WelviVio.Plumbing.ExtendElementSet
 
         private bool IntersectsPointBox(Connector connector)
         {
-            string sValue = "";
-            foreach (XYZ pt in _linePlanePts)
-            {
-                sValue += pt.ToString() + ";";
-            }
-
-            sValue += connector.Origin.ToString() + ";";
             return HYRevitTools.Contains(connector.Origin.SetZToZero(), _linePlanePts);
         }
 
@@ -1354,34 +1337,34 @@ namespace WelviVio.Plumbing.ExtendElementSet
         /// <param name="vector"></param>
         private void ExtendAlongVector(Element elem, XYZ vector)
         {
-            Curve curve = (elem.Location as LocationCurve).Curve;
             LocationCurve lCurve = elem.Location as LocationCurve;
+            Curve curve = lCurve.Curve;
             XYZ ptSt = curve.GetHYEndPoint(0);
             XYZ ptED = curve.GetHYEndPoint(1);
 
             bool flagStP = HYRevitTools.Contains(ptSt.SetZToZero(), _linePlanePts); //构成线条的两个点
             bool flagEDp = HYRevitTools.Contains(ptED.SetZToZero(), _linePlanePts);
 
-            bool iCon0 = IsJoinedAtEnd(elem, 0);
-            bool iCon1 = IsJoinedAtEnd(elem, 1);
-            bool bVlt = IsParallel(ptSt.SetZToZero(), ptED.SetZToZero(), vector);
+            bool joined0 = IsJoinedAtEnd(elem, 0);
+            bool joined1 = IsJoinedAtEnd(elem, 1);
+            bool parallel = IsParallel(ptSt.SetZToZero(), ptED.SetZToZero(), vector);
 
             List<Element> ls = new List<Element>();
             ls.Add(elem);
 
-            if (!bVlt) //都不平行，直接移动
+            if (!parallel) //都不平行，直接移动
             {
                 _hyRotateFamilyInst.MoveElements(vector, ls);
                 return;
             }
-            if ((!iCon0 && iCon1 && !flagEDp) || (iCon0 && !iCon1 && !flagStP))
+            if ((!joined0 && joined1 && !flagEDp) || (joined0 && !joined1 && !flagStP))
             {
                 _hyRotateFamilyInst.MoveElements(vector, ls);
                 return;
             }
 
             //两端都没有连接
-            if (!iCon1 && !iCon0)
+            if (!joined1 && !joined0)
             {
                 HYLine newLine = null;
 
@@ -1438,8 +1421,8 @@ namespace WelviVio.Plumbing.ExtendElementSet
             elements.Add(gd);
             if (flagStP && flagEDp) { _hyRotateFamilyInst.MoveElements(vector, elements); return; }
 
-            XYZ vlt = ptSt.Subtract(ptED).Normalize();
             if (IsParallel(ptSt, ptED, vector))
+
             {
                 HYLine newLine = null;
                 if (flagStP) { newLine = new HYLine(ptED, ptSt.Add(vector)); }
