@@ -4,7 +4,6 @@ using WelviVio.Revit;
 using HYJig;
 using System;
 using System.Collections.Generic;
-using System.Security.Principal;
 using System.Windows.Forms;
 
 namespace WelviVio.Plumbing.ExtendElementSet
@@ -58,14 +57,14 @@ namespace WelviVio.Plumbing.ExtendElementSet
                         XYZ userPoint = Client2Revit(m_ptCur);
                         XYZ setUserPoint = new XYZ(userPoint.X, userPoint.Y, startPoint.Z);
                         XYZ newMovingPoint = null;
-                        MovingDirection declare = MovingDirection.undefined;
+                        MovingDirection direction = MovingDirection.undefined;
                         if (HorizontalLine == null && VerticalLine == null)
                         {
                             newMovingPoint = GetAxisPoint(UIDoc, setUserPoint, StartPoint);
                         }
                         else
                         {
-                            newMovingPoint = GetHoriOrVertPoint(UIDoc, setUserPoint, StartPoint, ref declare);
+                            newMovingPoint = GetHoriOrVertPoint(UIDoc, setUserPoint, StartPoint, ref direction);
                         }
 
                         if (newMovingPoint != null)
@@ -73,24 +72,24 @@ namespace WelviVio.Plumbing.ExtendElementSet
                             setUserPoint = newMovingPoint;
                         }
                         movingVector = setUserPoint - startPoint;
-                        XYZ lineStartPoingTemplate = null;
-                        XYZ lineEndPointTemplate = null;
+                        XYZ lineStartPoint = null;
+                        XYZ lineEndPoint = null;
                         XGraphics graphics = new XGraphics(paintEventArgs.Graphics, JigPen);
                         if (outSideLines != null)
                         {
                             foreach (var item in outSideLines)
                             {
-                                lineStartPoingTemplate = item.StartPoint;
-                                if (declare == MovingDirection.Horizontal && HorizontalLine != null && this.HorizontalLine.IsVertical(item.Line))
+                                lineStartPoint = item.StartPoint;
+                                if (direction == MovingDirection.Horizontal && HorizontalLine != null && this.HorizontalLine.IsVertical(item.Line))
                                 {
-                                    lineStartPoingTemplate = item.StartPoint.Add(movingVector);
+                                    lineStartPoint = item.StartPoint.Add(movingVector);
                                 }
-                                if (declare == MovingDirection.Vertical && VerticalLine != null && this.VerticalLine.IsVertical(item.Line))
+                                if (direction == MovingDirection.Vertical && VerticalLine != null && this.VerticalLine.IsVertical(item.Line))
                                 {
-                                    lineStartPoingTemplate = item.StartPoint.Add(movingVector);
+                                    lineStartPoint = item.StartPoint.Add(movingVector);
                                 }
-                                lineEndPointTemplate = item.EndPoint.Add(movingVector);
-                                XLine2D line2d = new XLine2D(Revit2Client(lineStartPoingTemplate), Revit2Client(lineEndPointTemplate));
+                                lineEndPoint = item.EndPoint.Add(movingVector);
+                                XLine2D line2d = new XLine2D(Revit2Client(lineStartPoint), Revit2Client(lineEndPoint));
                                 line2d.Draw(graphics);
                             }
                         }
@@ -98,9 +97,9 @@ namespace WelviVio.Plumbing.ExtendElementSet
                         {
                             foreach (var item in inSideLines)
                             {
-                                lineStartPoingTemplate = item.StartPoint.Add(movingVector);
-                                lineEndPointTemplate = item.EndPoint.Add(movingVector);
-                                XLine2D line2d = new XLine2D(Revit2Client(lineStartPoingTemplate), Revit2Client(lineEndPointTemplate));
+                                lineStartPoint = item.StartPoint.Add(movingVector);
+                                lineEndPoint = item.EndPoint.Add(movingVector);
+                                XLine2D line2d = new XLine2D(Revit2Client(lineStartPoint), Revit2Client(lineEndPoint));
                                 line2d.Draw(graphics);
                             }
                         }
@@ -160,7 +159,7 @@ namespace WelviVio.Plumbing.ExtendElementSet
         /// <summary>
         /// 自动判断水平垂直方向，
         /// </summary>
-        protected XYZ GetHoriOrVertPoint(UIDocument uiDoc, XYZ ptUser, XYZ ptOrigin, ref MovingDirection directron)
+        protected XYZ GetHoriOrVertPoint(UIDocument uiDoc, XYZ ptUser, XYZ ptOrigin, ref MovingDirection direction)
         {
             if (ptUser.DistanceTo(ptOrigin) < 0.0032808398950131233)
             {
@@ -175,7 +174,7 @@ namespace WelviVio.Plumbing.ExtendElementSet
 
                 if (newMovingPoint.DistanceTo(ptOrigin) > 0.1 && Get3PtAngle(newMovingPoint, ptOrigin, ptUser) < Math.PI / 4)
                 {
-                    directron = MovingDirection.Horizontal;
+                    direction = MovingDirection.Horizontal;
                     return newMovingPoint;
                 }
             }
@@ -186,7 +185,7 @@ namespace WelviVio.Plumbing.ExtendElementSet
 
                 if (newMovingPoint.DistanceTo(ptOrigin) > 0.1 && Get3PtAngle(newMovingPoint, ptOrigin, ptUser) < Math.PI / 4)
                 {
-                    directron = MovingDirection.Vertical;
+                    direction = MovingDirection.Vertical;
                     return newMovingPoint;
                 }
             }
@@ -207,13 +206,13 @@ namespace WelviVio.Plumbing.ExtendElementSet
             Line line0;
             line0 = Line.CreateUnbound(ptOrigin, activeView.RightDirection);
             newMovingPoint = line0.Project(ptUser).XYZPoint;
-            if (newMovingPoint.DistanceTo(ptOrigin) > 0.1 && Get3PtAngle(newMovingPoint, ptOrigin, ptUser) < 0.05235987755982988)
+            if (newMovingPoint.DistanceTo(ptOrigin) > 0.1 && Get3PtAngle(newMovingPoint, ptOrigin, ptUser) < Math.PI / 60)
             {
                 return newMovingPoint;
             }
             line0 = Line.CreateUnbound(ptOrigin, activeView.UpDirection);
             newMovingPoint = line0.Project(ptUser).XYZPoint;
-            if (newMovingPoint.DistanceTo(ptOrigin) > 0.1 && Get3PtAngle(newMovingPoint, ptOrigin, ptUser) < 0.05235987755982988)
+            if (newMovingPoint.DistanceTo(ptOrigin) > 0.1 && Get3PtAngle(newMovingPoint, ptOrigin, ptUser) < Math.PI / 60)
             {
                 return newMovingPoint;
             }
@@ -222,14 +221,14 @@ namespace WelviVio.Plumbing.ExtendElementSet
 
             line0 = Line.CreateUnbound(ptOrigin, newVector);
             newMovingPoint = line0.Project(ptUser).XYZPoint;
-            if (newMovingPoint.DistanceTo(ptOrigin) > 0.1 && Get3PtAngle(newMovingPoint, ptOrigin, ptUser) < 0.05235987755982988)
+            if (newMovingPoint.DistanceTo(ptOrigin) > 0.1 && Get3PtAngle(newMovingPoint, ptOrigin, ptUser) < Math.PI / 60)
             {
                 return newMovingPoint;
             }
             newVector = t45Degree.OfVector(activeView.UpDirection);
             line0 = Line.CreateUnbound(ptOrigin, newVector);
             newMovingPoint = line0.Project(ptUser).XYZPoint;
-            if (newMovingPoint.DistanceTo(ptOrigin) > 0.1 && Get3PtAngle(newMovingPoint, ptOrigin, ptUser) < 0.05235987755982988)
+            if (newMovingPoint.DistanceTo(ptOrigin) > 0.1 && Get3PtAngle(newMovingPoint, ptOrigin, ptUser) < Math.PI / 60)
             {
                 return newMovingPoint;
             }
