@@ -4,8 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
-using System.Linq;
-using System.Resources;
 using System.Windows.Forms;
 using System.Xml;
 
@@ -125,7 +123,7 @@ namespace WelviVio.Plumbing
                 }
                 if (Product.HasDiscipline((int)Discipline, Product.DisciplineType.Electric))
                 {
-                    list.AddRange(GetElecticRibbonList());
+                    list.AddRange(GetElectricRibbonList());
                 }
             }
 
@@ -133,7 +131,7 @@ namespace WelviVio.Plumbing
             {
                 for (int i = 0; i < list.Count; i++)
                 {
-                    for (int j = i + 1; j < list.Count(); j++)
+                    for (int j = i + 1; j < list.Count; j++)
                     {
                         if (list[i] == list[j])
                         {
@@ -192,11 +190,11 @@ namespace WelviVio.Plumbing
         /// 获取电气菜单栏列表
         /// </summary>
         /// <returns></returns>
-        public List<string> GetElecticRibbonList()
+        public List<string> GetElectricRibbonList()
         {
-            string strElecticXmlfile = System.IO.Path.Combine(Product.DataLocation, @"JDLRibbon\Electric.xml");
+            string strElectricXmlfile = System.IO.Path.Combine(Product.DataLocation, @"JDLRibbon\Electric.xml");
             string strBimRibbon = System.IO.Path.Combine(Product.DataLocation, @"DuctRibbon\BIMRibbon.xml");
-            return GetTwoXmlNode(strElecticXmlfile, strBimRibbon);
+            return GetTwoXmlNode(strElectricXmlfile, strBimRibbon);
         }
 
         public List<string> GetArchRibbonList()
@@ -345,7 +343,7 @@ namespace WelviVio.Plumbing
         /// <param name="str"></param>
         /// <param name="list"></param>
         /// <returns></returns>
-        public List<Shortcuts> childList(string str, List<Shortcuts> list)
+        public List<Shortcuts> ChildList(string str, List<Shortcuts> list)
         {
             List<Shortcuts> tmpList = new List<Shortcuts>();
             foreach (Shortcuts shortcuts in list)
@@ -436,7 +434,7 @@ namespace WelviVio.Plumbing
             buttonSave.Enabled = false;
         }
 
-        private void btnsave_Click(object sender, EventArgs e)
+        private void buttonSave_Click(object sender, EventArgs e)
         {
 
         }
@@ -444,9 +442,9 @@ namespace WelviVio.Plumbing
         /// <summary>
         /// 确定按钮单击事件
         /// </summary>
-        private void btnclear_Click(object sender, EventArgs e)
+        private void buttonOK_Click(object sender, EventArgs e)
         {
-            Btnsave_Click();
+            SaveShortcuts();
             isChanged = false;
             Close();
         }
@@ -454,7 +452,7 @@ namespace WelviVio.Plumbing
         /// <summary>
         /// 保存快捷键
         /// </summary>
-        private void Btnsave_Click()
+        private void SaveShortcuts()
         {
             UpdateNode();
             WelviVio.Controls.HYMessageBox.Information(ELRONEX.Drainage.Properties.Resources.MessageBoxInformation);
@@ -475,24 +473,23 @@ namespace WelviVio.Plumbing
                         XmlDocument xmlDoc = new XmlDocument();
                         xmlDoc.Load(strxmlfile);
                         XmlElement xmlElement = xmlDoc.DocumentElement;
-                        foreach (Shortcuts srtcuts in listAll)
+                        foreach (Shortcuts shortcuts in listAll)
                         {
                             foreach (XmlNode node in xmlElement.ChildNodes)
                             {
-                                if (srtcuts.CommandName == node.Attributes.Item(0).Value)
+                                if (shortcuts.CommandName == node.Attributes.Item(0).Value)
                                 {
-                                    if (node.Attributes.Count == 4 && srtcuts.Paths == node.Attributes.Item(3).Value)
+                                    if (node.Attributes.Count == 4 && shortcuts.Paths == node.Attributes.Item(3).Value)
                                     {
-                                        node.Attributes.Item(2).Value = srtcuts.Shortcut;
+                                        node.Attributes.Item(2).Value = shortcuts.Shortcut;
                                         break;
 
                                     }
-                                    else if (node.Attributes.Count == 3 && srtcuts.Paths == node.Attributes.Item(2).Value)
+                                    else if (node.Attributes.Count == 3 && shortcuts.Paths == node.Attributes.Item(2).Value)
                                     {
-                                        node.Attributes.Item(2);
                                         node.Attributes.RemoveAt(2);
-                                        XMLOperating.AddAttribute(node as XmlElement, "Shortkey", srtcuts.Shortcut);
-                                        XMLOperating.AddAttribute(node as XmlElement, "Path", srtcuts.Paths);
+                                        XMLOperating.AddAttribute(node as XmlElement, "Shortkey", shortcuts.Shortcut);
+                                        XMLOperating.AddAttribute(node as XmlElement, "Path", shortcuts.Paths);
                                         break;
                                     }
                                 }
@@ -511,7 +508,7 @@ namespace WelviVio.Plumbing
         /// <summary>
         /// 取消按钮单击事件
         /// </summary>
-        private void btncancel_Click(object sender, EventArgs e)
+        private void buttonCancel_Click(object sender, EventArgs e)
         {
             if (!isChanged)
             {
@@ -522,7 +519,7 @@ namespace WelviVio.Plumbing
             DialogResult Save = WelviVio.Controls.HYMessageBox.Show(ELRONEX.Drainage.Properties.Resources.MessageBoxSaveText, MessageBoxButtons.YesNo);
             if (Save == DialogResult.Yes)
             {
-                Btnsave_Click();
+                SaveShortcuts();
                 Close();
                 return;
             }
@@ -562,7 +559,7 @@ namespace WelviVio.Plumbing
                 dataGridView1.Rows.Clear();
                 if (e.Node.Nodes == null || e.Node.Nodes.Count < 1)
                 {
-                    List<Shortcuts> tmpList = childList(e.Node.Text, listAll);
+                    List<Shortcuts> tmpList = ChildList(e.Node.Text, listAll);
                     if (tmpList.Count > 0)
                     {
                         foreach (Shortcuts shortcuts in tmpList)
@@ -745,7 +742,7 @@ namespace WelviVio.Plumbing
             this.buttonSave.Text = "保存";
             this.buttonSave.UseVisualStyleBackColor = true;
             this.buttonSave.Visible = false;
-            this.buttonSave.Click += new System.EventHandler(this.btnsave_Click);
+            this.buttonSave.Click += new System.EventHandler(this.buttonSave_Click);
             // 
             // buttonOK
             // 
@@ -755,7 +752,7 @@ namespace WelviVio.Plumbing
             this.buttonOK.TabIndex = 5;
             this.buttonOK.Text = "确定";
             this.buttonOK.UseVisualStyleBackColor = true;
-            this.buttonOK.Click += new System.EventHandler(this.btnclear_Click);
+            this.buttonOK.Click += new System.EventHandler(this.buttonOK_Click);
             // 
             // buttonCancel
             // 
@@ -766,7 +763,7 @@ namespace WelviVio.Plumbing
             this.buttonCancel.TabIndex = 6;
             this.buttonCancel.Text = "取消";
             this.buttonCancel.UseVisualStyleBackColor = true;
-            this.buttonCancel.Click += new System.EventHandler(this.btncancel_Click);
+            this.buttonCancel.Click += new System.EventHandler(this.buttonCancel_Click);
             // 
             // textBox1
             // 
