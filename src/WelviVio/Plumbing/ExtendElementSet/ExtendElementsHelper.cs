@@ -1422,7 +1422,6 @@ namespace WelviVio.Plumbing.ExtendElementSet
             if (flagStP && flagEDp) { _hyRotateFamilyInst.MoveElements(vector, elements); return; }
 
             if (IsParallel(ptSt, ptED, vector))
-
             {
                 HYLine newLine = null;
                 if (flagStP) { newLine = new HYLine(ptED, ptSt.Add(vector)); }
