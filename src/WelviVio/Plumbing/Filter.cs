@@ -34,7 +34,6 @@ namespace WelviVio.Plumbing
             try
             {
                 UIApplication ui = commandData.Application;
-                Autodesk.Revit.ApplicationServices.Application app = ui.Application;
                 Document doc = ui.ActiveUIDocument.Document;
                 Autodesk.Revit.DB.Categories cas = commandData.Application.ActiveUIDocument.Document.Settings.Categories;
                 transaction = new Transaction(doc,"Filter");
@@ -43,7 +42,6 @@ namespace WelviVio.Plumbing
                 listMechanicalTypeName = HYElementFilter.GetElementNameByClass(typeof(MechanicalSystemType), doc);
                 var viewFamilies = HYElementFilter.GetElementByClass(typeof(Autodesk.Revit.DB.View), doc);
                 var view3Ds = HYElementFilter.GetElementByClass(typeof(View3D), doc);
-                FilteredElementCollector elCo = new FilteredElementCollector(doc);
                 SystemSet systemSet = new SystemSet(cas, viewFamilies, view3Ds, doc);
                 systemSet.ShowDialog();
                 transaction.Commit();
@@ -71,8 +69,8 @@ namespace WelviVio.Plumbing
         private List<string> PipeTypeName(Document doc)
         {
             List<string> typeNames = new List<string>();
-            var tesss = new FilteredElementCollector(doc).OfClass(typeof(PipingSystemType)).ToElements();
-            foreach (var item in tesss)
+            var pipingSystemTypes = new FilteredElementCollector(doc).OfClass(typeof(PipingSystemType)).ToElements();
+            foreach (var item in pipingSystemTypes)
             {
                 if (item != null && item is PipingSystemType)
                 {
@@ -148,18 +146,18 @@ namespace WelviVio.Plumbing
         /// <returns></returns>
         private bool IsNotSameItem(ListBox source, ListBox target)
         {
-            bool same = true;
+            bool notSame = true;
             if (target.Items.Count > 0 && source.SelectedItem != null)
             {
                 for (int i = 0; i < target.Items.Count; i++)
                 {
                     if (source.SelectedItem == target.Items[i])
                     {
-                        same = false;
+                        notSame = false;
                     }
                 }
             }
-            return same;
+            return notSame;
         }
 
         /// <summary>
