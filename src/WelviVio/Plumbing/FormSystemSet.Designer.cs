@@ -126,7 +126,7 @@ namespace WelviVio.Plumbing
             this.OK.TabIndex = 8;
             this.OK.Text = "确定";
             this.OK.UseVisualStyleBackColor = true;
-            this.OK.Click += new System.EventHandler(this.SetVisi);
+            this.OK.Click += new System.EventHandler(this.OK_Click);
             // 
             // buttonQuit
             // 

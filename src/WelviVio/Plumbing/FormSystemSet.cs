@@ -15,8 +15,8 @@ namespace WelviVio.Plumbing
     public partial class SystemSet : Form
     {
         #region 字段与方法
-        List<Element> _list;
-        List<Element> _list3D;
+        List<Element> _views;
+        List<Element> _views3D;
         /// <summary>
         /// 类别集合
         /// </summary>
@@ -26,31 +26,31 @@ namespace WelviVio.Plumbing
         /// </summary>
         Document oDoc;
         /// <summary>
-        /// 可隐藏的构件ID
+        /// 要显示的构件ID
         /// </summary>
-        List<ElementId> hideIdList = new List<ElementId>();//可隐藏长期的构件ID
+        List<ElementId> showIdList = new List<ElementId>();//要显示的构件ID
         /// <summary>
         /// 获取构件的位置点（线构件取较低端点）
         /// </summary>
         /// <param name="o">构件</param>
         /// <returns>位置点</returns>
-        private XYZ Location(Element o)
+        private XYZ GetLocationPoint(Element o)
         {
             XYZ Point = null;
-            if (o.Location is LocationCurve)
+            if (o.Location is LocationCurve locationCurve)
             {
-                if ((o.Location as LocationCurve).Curve.GetHYEndPoint(0).Z > (o.Location as LocationCurve).Curve.GetHYEndPoint(1).Z)
+                if (locationCurve.Curve.GetHYEndPoint(0).Z > locationCurve.Curve.GetHYEndPoint(1).Z)
                 {
-                    Point = (o.Location as LocationCurve).Curve.GetHYEndPoint(1);
+                    Point = locationCurve.Curve.GetHYEndPoint(1);
                 }
                 else
                 {
-                    Point = (o.Location as LocationCurve).Curve.GetHYEndPoint(0);
+                    Point = locationCurve.Curve.GetHYEndPoint(0);
                 }
             }
-            if (o.Location is LocationPoint)
+            if (o.Location is LocationPoint locationPoint)
             {
-                Point = (o.Location as LocationPoint).Point;
+                Point = locationPoint.Point;
             }
             return Point;
         }
@@ -98,24 +98,24 @@ namespace WelviVio.Plumbing
         /// <summary>
         /// 系统设置过程方法
         /// </summary>
-        private void SetVisi(object o, EventArgs s)
+        private void OK_Click(object o, EventArgs s)
         {
-            if (checkBoxCold.Checked == true) { ColorSetMethod("Pipe_Cold"); }
-            if (checkBoxHotWater.Checked == true) ColorSetMethod("Pipe_Hot");
-            if (checkBoxRainWater.Checked == true) ColorSetMethod("Pipe_Rain");
-            if (checkBoxSewage.Checked == true) ColorSetMethod("Pipe_Sanitary");
-            if (checkBoxFireWater.Checked == true) ColorSetMethod("Pipe_Fire");
-            isOk();
+            if (checkBoxCold.Checked == true) { CollectSystemElements("Pipe_Cold"); }
+            if (checkBoxHotWater.Checked == true) CollectSystemElements("Pipe_Hot");
+            if (checkBoxRainWater.Checked == true) CollectSystemElements("Pipe_Rain");
+            if (checkBoxSewage.Checked == true) CollectSystemElements("Pipe_Sanitary");
+            if (checkBoxFireWater.Checked == true) CollectSystemElements("Pipe_Fire");
+            ApplyToViews();
             if ((checkBoxCold.Checked == false) && (checkBoxHotWater.Checked == false) && (checkBoxRainWater.Checked == false) && (checkBoxSewage.Checked == false) && (checkBoxFireWater.Checked == false))
             {
                 HYMessageBox.Show("请选择一个系统");
             }
         }
         /// <summary>
-        /// 颜色设置方法
+        /// 收集系统中要显示的构件
         /// </summary>
         /// <param name="ItemString">系统名称</param>
-        private void ColorSetMethod(string ItemString)
+        private void CollectSystemElements(string ItemString)
         {
             foreach (CategoryItem item in ShortcutStorage.LoadCategoryEntries(ItemString, path))//找到有三个字符串的节点
             {
@@ -125,34 +125,34 @@ namespace WelviVio.Plumbing
                     foreach (Element o in FilterElement)
                     {
                         if (CompareSpace(o, ShortcutStorage.LoadCategoryParameters(ItemString).ElementAt(0))
-                            && ShortcutStorage.IsInElevationRange(Location(o), ShortcutStorage.LoadCategoryParameters(ItemString).ElementAt(1), ShortcutStorage.LoadCategoryParameters(ItemString).ElementAt(2)))
+                            && ShortcutStorage.IsInElevationRange(GetLocationPoint(o), ShortcutStorage.LoadCategoryParameters(ItemString).ElementAt(1), ShortcutStorage.LoadCategoryParameters(ItemString).ElementAt(2)))
                         {
-                            hideIdList.Add(o.Id);
+                            showIdList.Add(o.Id);
                         }
                         else if (o is Wall || o is Ceiling || o is Floor || o.Category.Id.IntegerValue == (int)BuiltInCategory.OST_Doors || o.Category.Id.IntegerValue == (int)BuiltInCategory.OST_Windows || o.Category.Id.IntegerValue == (int)BuiltInCategory.OST_Columns)
                         {
-                            hideIdList.Add(o.Id);
+                            showIdList.Add(o.Id);
                         }
                     }
                 }
             }
         }
         /// <summary>
-        /// 最后一步系统设置的过程方法
+        /// 最后一步：在各视图中隐藏可隐藏的构件，再显示所选系统的构件
         /// </summary>
-        private void isOk()
+        private void ApplyToViews()
         {
-            if (hideIdList.Count > 0)
+            if (showIdList.Count > 0)
             {
-                foreach (Autodesk.Revit.DB.View view in _list)
+                foreach (Autodesk.Revit.DB.View view in _views)
                 {
                     view.HideElements(ShortcutStorage.LoadHiddenElementIds(oDoc, path));
-                    view.UnhideElements(hideIdList);
+                    view.UnhideElements(showIdList);
                 }
-                foreach (Autodesk.Revit.DB.View view in _list3D)
+                foreach (Autodesk.Revit.DB.View view in _views3D)
                 {
                     view.HideElements(ShortcutStorage.LoadHiddenElementIds(oDoc, path));
-                    view.UnhideElements(hideIdList);
+                    view.UnhideElements(showIdList);
                 }
                 this.Close();
             }
@@ -176,15 +176,15 @@ namespace WelviVio.Plumbing
         /// 构造方法
         /// </summary>
         /// <param name="groups">类别集合</param>
-        /// <param name="list">平面视图集合</param>
-        /// <param name="list3D">三维视图集合</param>
+        /// <param name="views">视图集合</param>
+        /// <param name="views3D">三维视图集合</param>
         /// <param name="doc">当前文档</param>
-        public SystemSet(Categories groups, List<Element> list, List<Element> list3D, Document doc)
+        public SystemSet(Categories groups, List<Element> views, List<Element> views3D, Document doc)
         {
             InitializeComponent();
             new HYProcessTools().ShowInTaskbarChange(this);
-            _list = list;
-            _list3D = list3D;
+            _views = views;
+            _views3D = views3D;
             _groups = groups;
             oDoc = doc;
             CenterToScreen();
