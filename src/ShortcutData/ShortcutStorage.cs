@@ -60,10 +60,10 @@ namespace ShortcutData
                 }
             }
             int xmlListLength = xmlnodelistDifferRootNode.Count;
-            CategoryItem[] oft = new CategoryItem[xmlListLength];
+            CategoryItem[] categoryItems = new CategoryItem[xmlListLength];
             for (int i = 0; i <= xmlListLength - 1; i++)
             {
-                oft[i] = new CategoryItem();
+                categoryItems[i] = new CategoryItem();
             }
             int itemNumber = 0;
             foreach (XmlNode xn in xmlnodelistDifferRootNode)
@@ -71,7 +71,7 @@ namespace ShortcutData
                 XmlElement xelKey = (XmlElement)xn;
                 if (itemNumber < xmlListLength)
                 {
-                    oft[itemNumber].Category = (BuiltInCategory)Enum.Parse(typeof(BuiltInCategory), xelKey.Attributes["Category"].Value, true);
+                    categoryItems[itemNumber].Category = (BuiltInCategory)Enum.Parse(typeof(BuiltInCategory), xelKey.Attributes["Category"].Value, true);
                     itemNumber++;
                 }
             }
@@ -79,7 +79,7 @@ namespace ShortcutData
             List<ElementId> hideElement = new List<ElementId>();
             for (int item = 0; item < xmlListLength; item++)
             {
-                List<Element> FilterElement = HYElementFilter.GetElementByCategory(doc, oft[item].Category);
+                List<Element> FilterElement = HYElementFilter.GetElementByCategory(doc, categoryItems[item].Category);
                 foreach (Element e in FilterElement)
                 {
                     hideElement.Add(e.Id);
@@ -111,10 +111,10 @@ namespace ShortcutData
             }
             //创建一个当前xml以及区分childnode的大小集合
             int xmlListLength = xmlnodelistDifferRootNode.Count;
-            CategoryItem[] oft = new CategoryItem[xmlListLength];
+            CategoryItem[] categoryItems = new CategoryItem[xmlListLength];
             for (int i = 0; i <= xmlListLength - 1; i++)
             {
-                oft[i] = new CategoryItem();
+                categoryItems[i] = new CategoryItem();
             }
             int itemNumber = 0;
             foreach (XmlNode xn in xmlnodelistDifferRootNode)
@@ -122,23 +122,23 @@ namespace ShortcutData
                 XmlElement xelKey = (XmlElement)xn;
                 if (itemNumber < xmlListLength)
                 {
-                    oft[itemNumber].Category = (BuiltInCategory)Enum.Parse(typeof(BuiltInCategory), xelKey.Attributes["Category"].Value, true);
+                    categoryItems[itemNumber].Category = (BuiltInCategory)Enum.Parse(typeof(BuiltInCategory), xelKey.Attributes["Category"].Value, true);
                     itemNumber++;
                 }
             }
-            return oft;
+            return categoryItems;
         }
         /// <summary>
         /// 判断点的标高是否在给定范围内
         /// </summary>
         /// <param name="Point">位置点</param>
-        /// <param name="oneparam">底部标高</param>
-        /// <param name="anotherparam">顶部标高</param>
+        /// <param name="bottomDatum">底部标高</param>
+        /// <param name="topDatum">顶部标高</param>
         /// <returns>是否在范围内</returns>
-        public static bool IsInElevationRange(XYZ Point, string oneparam, string anotherparam)//比较标高是否在范围内
+        public static bool IsInElevationRange(XYZ Point, string bottomDatum, string topDatum)//比较标高是否在范围内
         {
             bool compareResult = false;
-            if (Point.Z * 0.3048 >= double.Parse(oneparam) && Point.Z * 0.3048 <= double.Parse(anotherparam))
+            if (Point.Z * 0.3048 >= double.Parse(bottomDatum) && Point.Z * 0.3048 <= double.Parse(topDatum))
             {
                 compareResult = true;
             }
