@@ -127,7 +127,7 @@ namespace WelviVio.Plumbing
                 }
             }
 
-            if (list.Count > 2)
+            if (list.Count > 1)
             {
                 for (int i = 0; i < list.Count; i++)
                 {
@@ -135,7 +135,7 @@ namespace WelviVio.Plumbing
                     {
                         if (list[i] == list[j])
                         {
-                            list.Remove(list[j]);
+                            list.RemoveAt(j);
                             j--;
                         }
                     }
@@ -332,8 +332,9 @@ namespace WelviVio.Plumbing
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                WelviVio.Controls.HYMessageBox.Show(ex.Message);
             }
         }
 
@@ -454,14 +455,16 @@ namespace WelviVio.Plumbing
         /// </summary>
         private void SaveShortcuts()
         {
-            UpdateNode();
-            WelviVio.Controls.HYMessageBox.Information(ELRONEX.Drainage.Properties.Resources.MessageBoxInformation);
+            if (UpdateNode())
+            {
+                WelviVio.Controls.HYMessageBox.Information(ELRONEX.Drainage.Properties.Resources.MessageBoxInformation);
+            }
         }
 
         /// <summary>
         /// 保存信息
         /// </summary>
-        private void UpdateNode()
+        private bool UpdateNode()
         {
             try
             {
@@ -499,9 +502,12 @@ namespace WelviVio.Plumbing
                     }
                 }
                 listAll.Clear();
+                return true;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                WelviVio.Controls.HYMessageBox.Show(ex.Message);
+                return false;
             }
         }
 
@@ -567,8 +573,8 @@ namespace WelviVio.Plumbing
                             object[] items = { shortcuts.CommandName, shortcuts.Shortcut, shortcuts.Paths };
                             dataGridView1.Rows.Add(items);
                         }
+                        dataGridView1.Rows[0].Selected = false;
                     }
-                    dataGridView1.Rows[0].Selected = false;
                     textBox1.Enabled = false;
                 }
                 else
@@ -581,8 +587,8 @@ namespace WelviVio.Plumbing
                             object[] items = { shortcuts.CommandName, shortcuts.Shortcut, shortcuts.Paths };
                             dataGridView1.Rows.Add(items);
                         }
+                        dataGridView1.Rows[0].Selected = false;
                     }
-                    dataGridView1.Rows[0].Selected = false;
                     textBox1.Enabled = false;
                 }
             }
@@ -642,7 +648,6 @@ namespace WelviVio.Plumbing
                         else if (dialogResult == DialogResult.Cancel)
                         {
                             dataGridView1.CurrentCell.Value = "";
-                            isChanged = false;
                             break;
                         }
                     }
