@@ -42,8 +42,10 @@ namespace WelviVio.Plumbing
                 listMechanicalTypeName = HYElementFilter.GetElementNameByClass(typeof(MechanicalSystemType), doc);
                 var viewFamilies = HYElementFilter.GetElementByClass(typeof(Autodesk.Revit.DB.View), doc);
                 var view3Ds = HYElementFilter.GetElementByClass(typeof(View3D), doc);
-                SystemSet systemSet = new SystemSet(cas, viewFamilies, view3Ds, doc);
-                systemSet.ShowDialog();
+                using (SystemSet systemSet = new SystemSet(cas, viewFamilies, view3Ds, doc))
+                {
+                    systemSet.ShowDialog();
+                }
                 transaction.Commit();
                 return Result.Succeeded;
             }
@@ -62,6 +64,7 @@ namespace WelviVio.Plumbing
                 {
                     transaction.RollBack();
                 }
+                transaction?.Dispose();
             }
         }
 
