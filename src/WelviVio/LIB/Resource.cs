@@ -7,6 +7,6 @@ namespace WelviVio.LIB
         /// <summary>
         /// 图标：空白占位图（原图缺失）
         /// </summary>
-        public static Icon WelviVioIcon => Icon.FromHandle(new Bitmap(32, 32).GetHicon());
+        public static Icon WelviVioIcon { get; } = Icon.FromHandle(new Bitmap(32, 32).GetHicon());
     }
 }

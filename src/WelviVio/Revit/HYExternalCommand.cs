@@ -54,6 +54,7 @@ namespace WelviVio.Revit
                 {
                     transaction.RollBack();
                 }
+                transaction.Dispose();
             }
         }
 
