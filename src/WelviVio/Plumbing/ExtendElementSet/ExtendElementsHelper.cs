@@ -714,7 +714,7 @@ namespace WelviVio.Plumbing.ExtendElementSet
             bool in2 = MoveInsideElems(vector); //框内的对象
             ExtendFilledRegions(vector); //填充区域
 
-            if (!in2 && !in1) { return false; }
+            if (!in2 && !in1 && _groups.Count < 1 && FilledRegions.Count < 1) { return false; }
             _doc.Regenerate();
             return true;
         }
